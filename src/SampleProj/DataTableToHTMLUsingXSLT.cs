@@ -12,7 +12,7 @@ namespace SampleProj
     /// </summary>
     class DataTableToHTMLUsingXSLT
     {
-        public void Table()
+        public string Table()
         {
             DataTable dt = new DataTable("LogTable");
             dt.Columns.Add("Column1");
@@ -48,7 +48,7 @@ namespace SampleProj
 
             
 
-            string str = outputDocument.Document.ToString();
+            return outputDocument.Document.ToString();
         }
 
     }

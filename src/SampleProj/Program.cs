@@ -1,12 +1,14 @@
+using System;
+using System.Windows.Forms;
+
 namespace SampleProj
 {
     class Program
     {
-        /// <summary>
-        /// Entry point is empty, so none of the samples run on start.
-        /// </summary>
+        [STAThread]
         static void Main(string[] args)
         {
+            Application.Run(new FirstForm());
         }
 
     }

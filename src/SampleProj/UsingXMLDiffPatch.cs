@@ -6,7 +6,7 @@ namespace SampleProj
 {
     class UsingXMLDiffPatch
     {
-        public void CompareXMLs()
+        public string CompareXMLs()
         {
             // Output.xml is read back below, so this writer has to be closed before the second
             // reader opens it.
@@ -32,6 +32,7 @@ namespace SampleProj
             StringWriter sw = new StringWriter(diffgram);
             // The HTML ends up in the diffgram builder.
             viewer.GetHtml(sw);
+            return diffgram.ToString();
         }
     }
 }

@@ -1,0 +1,10 @@
+namespace SVNPostCommitHook
+{
+    class Program
+    {
+        static void Main()
+        {
+            SVNPostCommit.SendCheckInDetails();
+        }
+    }
+}
