@@ -79,6 +79,10 @@ public class UsingXMLDiffPatchTests
         File.WriteAllText("Original.xml", "<order><item>pen</item><price>10</price></order>");
         File.WriteAllText("Changed.xml", "<order><item>pen</item><price>12</price></order>");
         Assert.Contains("<td>10</td><td>12</td>", new UsingXMLDiffPatch().CompareXMLs());
+
+        // A second comparison rewrites Output.xml, which the first one has to have let go of.
+        File.WriteAllText("Changed.xml", "<order><item>pen</item><price>14</price></order>");
+        Assert.Contains("<td>10</td><td>14</td>", new UsingXMLDiffPatch().CompareXMLs());
     }
 
     [Fact]

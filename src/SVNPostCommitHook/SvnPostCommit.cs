@@ -28,7 +28,7 @@ namespace SVNPostCommitHook
                     process.StartInfo.FileName = Settings.Default.SVNLookFilePath;
                     // No --revision or --transaction is passed, so svnlook reports the youngest
                     // revision.
-                    process.StartInfo.Arguments = "author " + Settings.Default.RepositoryPath;
+                    process.StartInfo.Arguments = "author \"" + Settings.Default.RepositoryPath + "\"";
                     // Must be false for RedirectStandardOutput to work.
                     process.StartInfo.UseShellExecute = false;
                     process.StartInfo.RedirectStandardOutput = true;
@@ -46,7 +46,7 @@ namespace SVNPostCommitHook
 
                     #region Find all the files that were changed, added, updated or deleted in this commit
                     //SVNLOOK changed [--revision REVISION | --transaction TRANSACTION] REPOS_PATH
-                    process.StartInfo.Arguments = "changed " + Settings.Default.RepositoryPath;
+                    process.StartInfo.Arguments = "changed \"" + Settings.Default.RepositoryPath + "\"";
                     // The second Start reuses the same StartInfo, with only Arguments changed.
                     process.Start();
                     authorOutput = process.StandardOutput.ReadToEnd();
@@ -164,16 +164,18 @@ namespace SVNPostCommitHook
                     message.IsBodyHtml = false;
 
                     message.Body = mailContent;
-                    SmtpClient client = new SmtpClient();
-                    client.Host = Settings.Default.SMTPHost;
-                    // SMTPPort defaults to 0, which SmtpClient rejects with
-                    // ArgumentOutOfRangeException.
-                    client.Port = Settings.Default.SMTPPort;
-                    client.EnableSsl = Settings.Default.EnableSMTPSSL;
-                    // FromAddress doubles as the SMTP login name.
-                    NetworkCredential credentials = new NetworkCredential(Settings.Default.FromAddress, Settings.Default.FromAddressPassword);
-                    client.Credentials = credentials;
-                    client.Send(message);
+                    using (SmtpClient client = new SmtpClient())
+                    {
+                        client.Host = Settings.Default.SMTPHost;
+                        // SMTPPort defaults to 0, which SmtpClient rejects with
+                        // ArgumentOutOfRangeException.
+                        client.Port = Settings.Default.SMTPPort;
+                        client.EnableSsl = Settings.Default.EnableSMTPSSL;
+                        // FromAddress doubles as the SMTP login name.
+                        NetworkCredential credentials = new NetworkCredential(Settings.Default.FromAddress, Settings.Default.FromAddressPassword);
+                        client.Credentials = credentials;
+                        client.Send(message);
+                    }
                 }
                 catch (SmtpException ex)
                 {

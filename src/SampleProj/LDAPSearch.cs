@@ -6,14 +6,16 @@ namespace SampleProj
     {
         public void SearchUsers()
         {
-            DirectoryEntry rootEntry = new DirectoryEntry("base LDAP address here", "userName", "password", AuthenticationTypes.Secure);
-
+            using (DirectoryEntry rootEntry = new DirectoryEntry("base LDAP address here", "userName", "password", AuthenticationTypes.Secure))
             // The searcher starts at rootEntry and, by default, searches the whole subtree.
-            DirectorySearcher ds = new DirectorySearcher(rootEntry);
+            using (DirectorySearcher ds = new DirectorySearcher(rootEntry))
+            {
+                ds.Filter = "LDAP Filter Here";
 
-            ds.Filter = "LDAP Filter Here";
-            
-            SearchResultCollection results = ds.FindAll();
+                using (SearchResultCollection results = ds.FindAll())
+                {
+                }
+            }
         }
     }
 }

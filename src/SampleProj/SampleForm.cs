@@ -22,14 +22,16 @@ namespace SampleProj
 
         void showForm_Click(object sender, EventArgs e)
         {
-            var secondForm = new SecondForm(name);
-            // Subscribe before ShowDialog, because the event is raised while the dialog is still
-            // open.
-            secondForm.CloseButtonClickHandler  += this.secondForm_CloseButtonClickHandler;
+            using (var secondForm = new SecondForm(name))
+            {
+                // Subscribe before ShowDialog, because the event is raised while the dialog is still
+                // open.
+                secondForm.CloseButtonClickHandler  += this.secondForm_CloseButtonClickHandler;
 
-            // ShowDialog blocks until SecondForm closes, so name already holds the updated value
-            // below.
-            secondForm.ShowDialog();
+                // ShowDialog blocks until SecondForm closes, so name already holds the updated value
+                // below.
+                secondForm.ShowDialog();
+            }
 
 
             // Each click adds another label at the same position, under the button.

@@ -24,10 +24,12 @@ namespace SampleProj
             bool areIdentical = differ.Compare(@"Original.xml", @"Changed.xml", false, tw);
             tw.Close();
             //Create an XMLDiffView to present the changes
-            XmlReader rdr1 = XmlReader.Create("Original.xml");
-            XmlReader rdr2 = XmlReader.Create("Output.xml");
-            // The viewer takes the original document plus the diffgram, not the changed file.
-            viewer.Load(rdr1, rdr2);
+            using (XmlReader rdr1 = XmlReader.Create("Original.xml"))
+            using (XmlReader rdr2 = XmlReader.Create("Output.xml"))
+            {
+                // The viewer takes the original document plus the diffgram, not the changed file.
+                viewer.Load(rdr1, rdr2);
+            }
 
             StringWriter sw = new StringWriter(diffgram);
             // The HTML ends up in the diffgram builder.

@@ -64,7 +64,7 @@ namespace Microsoft.XmlDiffPatch
                 ignored.Add(ComparisonType.NAMESPACE_PREFIX);
             }
 
-            var differences = DiffBuilder.Compare(Input.FromFile(sourceFile)).WithTest(Input.FromFile(changedFile))
+            var differences = DiffBuilder.Compare(Input.FromString(File.ReadAllText(sourceFile))).WithTest(Input.FromString(File.ReadAllText(changedFile)))
                 .WithNodeMatcher(new DefaultNodeMatcher(byNameAndText, byName))
                 .WithDifferenceEvaluator(DifferenceEvaluators.DowngradeDifferencesToEqual(ignored.ToArray()))
                 .Build().Differences.ToList();
