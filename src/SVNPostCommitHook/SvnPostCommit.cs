@@ -35,12 +35,12 @@ namespace SVNPostCommitHook
                     process.Start();
                     // Read all output before WaitForExit; waiting first can deadlock once the pipe
                     // buffer fills.
-                    String authorOutput = process.StandardOutput.ReadToEnd();
+                    String output = process.StandardOutput.ReadToEnd();
                     process.WaitForExit();
                     process.Close();
 
                     StringBuilder message = new StringBuilder("Following actions were taken in the previous commit by: ");
-                    message.AppendLine(authorOutput);
+                    message.AppendLine(output);
                     #endregion
 
 
@@ -49,13 +49,13 @@ namespace SVNPostCommitHook
                     process.StartInfo.Arguments = "changed \"" + Settings.Default.RepositoryPath + "\"";
                     // The second Start reuses the same StartInfo, with only Arguments changed.
                     process.Start();
-                    authorOutput = process.StandardOutput.ReadToEnd();
+                    output = process.StandardOutput.ReadToEnd();
                     process.WaitForExit();
 
                     var stringSeparators = new string[] { Environment.NewLine };
                     // Each non-empty line is one path with status columns in front, e.g. "U
                     // trunk/a.cs".
-                    var filesChanged = authorOutput.Split(stringSeparators, StringSplitOptions.RemoveEmptyEntries).ToList();
+                    var filesChanged = output.Split(stringSeparators, StringSplitOptions.RemoveEmptyEntries).ToList();
 
 
                     foreach (string changedFile in filesChanged)
