@@ -11,7 +11,7 @@ namespace SampleProj
             // Output.xml is read back below, so this writer has to be closed before the second
             // reader opens it.
             XmlWriter tw = XmlWriter.Create("Output.xml");
-            var diffgram = new StringBuilder();
+            var html = new StringBuilder();
             //Create a diffing engine instance
             var differ = new Microsoft.XmlDiffPatch.XmlDiff(Microsoft.XmlDiffPatch.XmlDiffOptions.IgnoreChildOrder |
                         Microsoft.XmlDiffPatch.XmlDiffOptions.IgnoreNamespaces |
@@ -31,10 +31,9 @@ namespace SampleProj
                 viewer.Load(rdr1, rdr2);
             }
 
-            StringWriter sw = new StringWriter(diffgram);
-            // The HTML ends up in the diffgram builder.
+            StringWriter sw = new StringWriter(html);
             viewer.GetHtml(sw);
-            return diffgram.ToString();
+            return html.ToString();
         }
     }
 }
